@@ -1,0 +1,6 @@
+namespace GardeNia.Exception;
+
+public class EncryptionException : global::System.Exception
+{
+    public EncryptionException(string message) : base(message) { }
+}

@@ -1,0 +1,7 @@
+namespace GardeNia.Schema
+{
+    internal class ClientLogs
+    {
+        public bool Save { get; set; }
+    }
+}
