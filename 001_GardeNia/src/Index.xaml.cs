@@ -1,15 +1,16 @@
 using GardeNia.Api;
 using GardeNia.Auth;
 using GardeNia.Exception;
+using GardeNia.FileManager;
 using GardeNia.Logging;
 using GardeNia.Registry;
 using GardeNia.Schema;
-using GardeNia.Webview;
 using GardeNia.Window;
 using System;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -45,6 +46,8 @@ namespace GardeNia
 
             Globals.Registry = new RegistryHandler();
 
+            SetDebug();
+
             AppData.PreInit();
 
             LogHandler.Init();
@@ -70,17 +73,17 @@ namespace GardeNia
         {
             try
             {
-                var value = (string?)(Globals.Registry.EnsureKeyExists(Globals.Registry.RegPath)).GetValue(Resources.EasterEgg_Debug_Registry_Name);
+                var value = (string?)(Globals.Registry.EnsureKeyExists(Globals.Registry.RegPath)).GetValue(GardeNia.Resources.EasterEgg_Debug_Registry_Name);
 
                 if (value == null)
                 {
-                    value = Resources.App_Debug_Mode;
+                    value = GardeNia.Resources.App_Debug_Mode;
                 }
                 Globals.Debug = Tools.ParseStringToBool(value);
             }
             catch
             {
-                Globals.Debug = Tools.ParseStringToBool(Resources.App_Debug_Mode);
+                Globals.Debug = Tools.ParseStringToBool(GardeNia.Resources.App_Debug_Mode);
             }
         }
 
@@ -107,6 +110,7 @@ namespace GardeNia
             }
 
             Trace.WriteLine($"[ INIT ] Opening debug console : {Globals.Debug}");
+            if (Globals.Debug) AllocConsole();
             Trace.WriteLine("[ INIT ] Current scope : " + Globals.Args.Scope);
 
             if (Tools.IsAdministrator())
@@ -178,12 +182,12 @@ namespace GardeNia
         {
             LogHandler.Log("[ INIT ] Initializing MainHandler...");
 
-            Task.Run(() =>
+            Task.Run(async () =>
             {
                 try
                 {
                     Endpoints.TestConnectionAsync();
-                    InitMainHandlerAsync();
+                    await InitMainHandlerAsync();
                 }
                 catch (System.Exception ex)
                 {

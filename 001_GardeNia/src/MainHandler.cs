@@ -1,7 +1,6 @@
 using GardeNia.Api;
 using GardeNia.Auth;
 using GardeNia.Browser;
-using GardeNia.CustomEventArgs;
 using GardeNia.Exception;
 using GardeNia.FileManager;
 using GardeNia.Logging;

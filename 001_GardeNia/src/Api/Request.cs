@@ -127,8 +127,9 @@ namespace GardeNia.Api
             if (!response.IsSuccessStatusCode)
             {
                 LogHandler.Log($"[ ERROR] Request failed with code {response.StatusCode}");
-                LogHandler.Log($"[ ERROR] {response.Content.ReadAsStringAsync().Result}");
-                throw new HttpRequestFailedException(response.StatusCode);
+                string error = response.Content.ReadAsStringAsync().Result;
+                LogHandler.Log($"[ ERROR] {error}");
+                throw new HttpRequestFailedException(response.StatusCode, JsonConvert.DeserializeObject(error, settings));
             }
 
             T? result;

@@ -2,6 +2,7 @@ using GardeNia.Exception;
 using GardeNia.Logging;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics;
+using System.IO;
 using System.Net;
 
 namespace GardeNia.Api

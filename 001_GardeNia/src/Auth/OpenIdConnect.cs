@@ -2,7 +2,6 @@ using GardeNia;
 using GardeNia.Api;
 using GardeNia.Exception;
 using GardeNia.Logging;
-using GardeNia.Utils;
 using Newtonsoft.Json;
 using System;
 using System.IO;

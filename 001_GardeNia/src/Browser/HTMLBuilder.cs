@@ -8,7 +8,6 @@ using GardeNia;
 using GardeNia.Schema.Database;
 using System.Reflection.Emit;
 using System.Net.Http;
-using CefSharp.DevTools.Runtime;
 using NodaTime;
 using NodaTime.Text;
 using NodaTime.TimeZones;

@@ -5,7 +5,7 @@ namespace GardeNia.Exception
     public class HttpRequestFailedException : System.Exception
     {
         public int StatusCode { get; set; }
-        public object Description { get; set; }
+        public dynamic Description { get; set; }
         public HttpRequestFailedException() : base()
         {
             

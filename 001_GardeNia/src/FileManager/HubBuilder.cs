@@ -18,6 +18,7 @@ using System.Windows.Threading;
 namespace GardeNia.FileManager
 {
     using Registry = GardeNia.Registry;
+    using File = System.IO.File;
 
     public class HubBuilder
     {

@@ -71,7 +71,7 @@ namespace GardeNia.Logging
                 Trace.WriteLine("(logged) " + message);
                 FS.Close();
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Trace.WriteLine($"[ ERROR] {e.Message}");
                 Trace.WriteLine($"[ INFO ] Retrying to write log... ");
@@ -95,7 +95,7 @@ namespace GardeNia.Logging
             WriterLock.ReleaseMutex();
         }
 
-        public static void Log(Exception e)
+        public static void Log(System.Exception e)
         {
             Log(e.Message);
             Log(e.StackTrace);

@@ -28,7 +28,7 @@ namespace GardeNia.Registry
         public RegistryKey EnsureKeyExists(string keys, string? defaultValue = null, bool printKeys = false)
         {
             if (RootKey == null)
-                throw new Exception("Root key is null");
+                throw new System.Exception("Root key is null");
 
             var current = RootKey;
             foreach (var key in keys.Split('/'))
@@ -37,7 +37,7 @@ namespace GardeNia.Registry
                     Trace.WriteLine(key);
                 current = current.OpenSubKey(key, RegistryKeyPermissionCheck.ReadWriteSubTree) ?? current.CreateSubKey(key, RegistryKeyPermissionCheck.ReadWriteSubTree);
                 if (current == null)
-                    throw new Exception("Could not get or create key");
+                    throw new System.Exception("Could not get or create key");
             }
             if (defaultValue != null)
                 current.SetValue(string.Empty, defaultValue);
@@ -59,7 +59,7 @@ namespace GardeNia.Registry
                 }
 
                 if (admUser == null)
-                    throw new Exception("Could not find elevated user's registry.");
+                    throw new System.Exception("Could not find elevated user's registry.");
                 RootKey = admUser;
 
             }
@@ -186,7 +186,7 @@ namespace GardeNia.Registry
 
 
             if (processName == null)
-                throw new Exception("Filename is null");
+                throw new System.Exception("Filename is null");
 
             RegistryKey Run = EnsureKeyExists("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
             if (Tools.ParseStringToBool(Get(RegKey.Autostart)))

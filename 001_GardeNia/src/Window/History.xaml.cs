@@ -47,7 +47,7 @@ namespace GardeNia.Window
         private ScrollViewer FindScrollViewer(DependencyObject d)
         {
             if (d.DependencyObjectType.Name == "ScrollViewer")
-                return (d as ScrollViewer) ?? throw new Exception("WPF ScrollView error.");
+                return (d as ScrollViewer) ?? throw new System.Exception("WPF ScrollView error.");
 
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(d); i++)
             {

@@ -23,7 +23,6 @@ using NodaTime;
 using System.Windows.Interop;
 using Duende.IdentityModel.Client;
 using Resources = GardeNia.Resources;
-using CefSharp.Structs;
 using static System.Net.WebRequestMethods;
 
 namespace GardeNia.Window {
@@ -46,6 +45,7 @@ namespace GardeNia.Window {
             BrowserWaitLoad= false;
 
             InitializeComponent();
+            EasterEgg.Authority = MainHandler.Authority;
            Title = Globals.Args.AppName;
             DataContext = this;
 

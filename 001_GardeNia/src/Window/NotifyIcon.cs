@@ -97,7 +97,7 @@ public class NotifyIcon : System.Windows.UIElement
                 {
                     Main.openDevTools();
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     LogHandler.Log("[ ERROR] DevTool failed to open : " + ex.Message);
                 }

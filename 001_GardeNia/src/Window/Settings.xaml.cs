@@ -18,6 +18,11 @@ public partial class Settings : UserControl, IVue
     public Settings()
     {
         InitializeComponent();
+        SyncrhonizationButton.Click = OnClickSynchronizeButton;
+        DisconnectionButton.Click = OnClickDisconnectButton;
+        AutoStartCheckBox.Checked = OnAutostartCheckboxChecked;
+        AutoStartCheckBox.Unchecked = OnAutostartCheckboxUnchecked;
+        DirectoryInputBlock.ClickButton = OnClickFolderButton;
     }
 
     private void CloseButtonClick(object sender, RoutedEventArgs e)

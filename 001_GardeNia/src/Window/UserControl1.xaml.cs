@@ -256,7 +256,7 @@ namespace GardeNia.Window
         // for test purpose only
         private async void button_Click2(object sender, RoutedEventArgs e)
         {
-            throw new Exception("erreur click");
+            throw new System.Exception("erreur click");
         }
     }
 }
