@@ -59,6 +59,7 @@ namespace GardeNia
         {
             ExecutableArgs = e.Args;
             readArgs(ExecutableArgs);
+            ErrorBox.Debug = Globals.Debug;
             try
             {
                 InstanceHandler.Execute(Globals.Args.AppName, FirstInstance, OtherInstance);
@@ -175,6 +176,7 @@ namespace GardeNia
             catch (System.Exception ex)
             {
                 Log(ex.Message);
+                ErrorBox.show(ex, true);
             }
         }
 

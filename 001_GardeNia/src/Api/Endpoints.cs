@@ -98,7 +98,7 @@ namespace GardeNia.Api
             {
 
                 string url = String.Concat(MainHandler.AuthorityUrl, Resources.Api_Endpoint_Test.Substring(1));
-                var httpClient = new HttpClient();
+                using var httpClient = new HttpClient();
 
                 using (var response = await httpClient.GetAsync(url))
                 {
@@ -117,8 +117,9 @@ namespace GardeNia.Api
             string apiPath = "/openid/v1/logout";
             string routePath = $"{Resources.Api_Endpoint_Hub_Menus}{apiPath}?id_token_hint={idToken}";
             var request = new Request<string>(HttpMethod.Get, routePath);
-            Trace.WriteLine(request.Get());
-                return request.Get();
+            string response = request.Get();
+            Trace.WriteLine(response);
+                return response;
         }
 
         public static bool SendLogs()
@@ -137,13 +138,13 @@ namespace GardeNia.Api
 
                 new LogReport().Generate();
 
-                HttpClient httpClient = new HttpClient();
+                using HttpClient httpClient = new HttpClient();
 
-                MemoryStream stream = LogHandler.LogToZip();
+                using MemoryStream stream = LogHandler.LogToZip();
 
                 stream.Seek(0, SeekOrigin.Begin);
 
-                var formData = new MultipartFormDataContent
+                using var formData = new MultipartFormDataContent
                     {
                         { new StreamContent(stream), "File", "logs.zip" },
                     };

@@ -70,7 +70,7 @@ namespace GardeNia.Api
                 if (body != null)
                 {
                     request.Content = body;
-                    request.Content.Headers.ContentType = new MediaTypeHeaderValue("multipart/form-data");
+                    request.Content.Headers.ContentType!.MediaType = "multipart/form-data";
                 }
                 return SendRequest(request, false);
             }
@@ -103,9 +103,9 @@ namespace GardeNia.Api
         private T SendRequest(HttpRequestMessage request, bool printContent = false)
         {
             Trace.WriteLine("sending request");
-            var httpClient = new HttpClient();
+            using var httpClient = new HttpClient();
             var task = httpClient.SendAsync(request);
-            var response = task.Result;
+            using var response = task.Result;
 
             if (printContent)
             {

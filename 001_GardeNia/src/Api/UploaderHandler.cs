@@ -17,19 +17,25 @@ namespace GardeNia.Api
         public void UploadFIFO()
         {
             Trace.WriteLine("[ INFO ] Uploading the FIFO");
-            if (FifoLock.WaitOne(0))
+            if (FifoLock.WaitOne())
             {
                 fifoToUpload.AddRange(fifo);
+                fifo.Clear();
                 FifoLock.ReleaseMutex();
             }
-
-            fifo.Clear();
 
             foreach (var item in fifoToUpload)
             {
                 Trace.WriteLine("Uploading " + item);
-                if (Upload(item))
-                    FileManager.BackupHandler.Save(item);
+                try
+                {
+                    if (Upload(item))
+                        FileManager.BackupHandler.Save(item);
+                }
+                catch (System.Exception e)
+                {
+                    LogHandler.Log("[ ERRO ] Could not upload file " + item + ". " + e.Message);
+                }
             }
 
             fifoToUpload.Clear();
@@ -50,7 +56,7 @@ namespace GardeNia.Api
 
         private void AddFileToFifo(string file)
         {
-            if (FifoLock.WaitOne(0))
+            if (FifoLock.WaitOne())
             {
                 fifo.Add(file);
                 FifoLock.ReleaseMutex();
@@ -96,7 +102,7 @@ namespace GardeNia.Api
                     if (e.StatusCode == 400)
                     {
                         var array = (JArray)e.Description.Infos.Destination;
-                        MainHandler.HTMLBuilder.addEntry(DateTime.Now.ToString("yyyyMMddHHmmss"), Path.GetFileName(file), (string)e.Description.Infos.HmsDate, "Non chargé", (string)e.Description.Infos.SpaceName, array.ToObject<string[]>(), (int)e.Description.Infos.Size, (string)e.Description.Infos.Link.Url, (string)e.Description.Infos.Icon, "", (string)e.Description.ErrorDescription);
+                        MainHandler.HTMLBuilder.addEntry(DateTime.UtcNow.ToString("yyyyMMddHHmmss"), Path.GetFileName(file), (string)e.Description.Infos.HmsDate, "Non chargé", (string)e.Description.Infos.SpaceName, array.ToObject<string[]>(), (int)e.Description.Infos.Size, (string)e.Description.Infos.Link.Url, (string)e.Description.Infos.Icon, "", (string)e.Description.ErrorDescription);
                         ret = true;
                     }
                     else
@@ -137,7 +143,7 @@ namespace GardeNia.Api
             return TestFile(file, menuId);
         }
 
-        public int TestFile(string file, string menuId)
+        public int TestFile(string file, string menuId, bool retryOnFailure = true)
         {
             try
             {
@@ -161,6 +167,7 @@ namespace GardeNia.Api
             {
                 Trace.WriteLine("[ WARN ] Check of the file " + file + " failed. retrying...");
                 Trace.WriteLine($"[ ERRO ] {e}");
+                if (!retryOnFailure) throw;
                 return TestFileRetry(file, menuId, 10);
             }
         }
@@ -170,7 +177,7 @@ namespace GardeNia.Api
             Thread.Sleep(2000);
             try
             {
-                return TestFile(file, menuId);
+                return TestFile(file, menuId, false);
             }
             catch (System.Exception e)
             {

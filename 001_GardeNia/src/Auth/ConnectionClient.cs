@@ -154,7 +154,7 @@ namespace GardeNia.Auth
 
 
             string rootKey = Globals.DefaultRegKeys["Class_Path"] + name;
-            string currentPath = Environment.CurrentDirectory;
+            string currentPath = System.IO.Path.GetDirectoryName(Tools.GetExePath())!;
             Trace.WriteLine("[ CONN ] URL Protocol Endpoint executable : " + currentPath);
             string friendlyName = System.AppDomain.CurrentDomain.FriendlyName;
             Trace.WriteLine($"[ CONN ] Writing URL Protocol into {Globals.Registry.RootKey}\\{rootKey}...");

@@ -167,9 +167,9 @@ namespace GardeNia.Auth
                     { "grant_type", "authorization_code" }
                 };
 
-            var client = new HttpClient();
+            using var client = new HttpClient();
 
-            var request = new HttpRequestMessage()
+            using var request = new HttpRequestMessage()
             {
                 Method = HttpMethod.Post,
                 RequestUri = new Uri(tokenEndpoint),
@@ -253,7 +253,7 @@ namespace GardeNia.Auth
 
         public static string randomDataBase64url(uint length)
         {
-            RandomNumberGenerator rng = RandomNumberGenerator.Create();
+            using RandomNumberGenerator rng = RandomNumberGenerator.Create();
             byte[] bytes = new byte[length];
             rng.GetBytes(bytes);
             return base64urlencodeNoPadding(bytes);
@@ -262,7 +262,7 @@ namespace GardeNia.Auth
         public static byte[] sha256(string inputStirng)
         {
             byte[] bytes = System.Text.Encoding.ASCII.GetBytes(inputStirng);
-            SHA256Managed sha256 = new SHA256Managed();
+            using SHA256Managed sha256 = new SHA256Managed();
             return sha256.ComputeHash(bytes);
         }
 

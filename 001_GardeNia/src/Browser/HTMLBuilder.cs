@@ -43,7 +43,7 @@ namespace GardeNia.Browser
             var systemTimeZone = tzdb["Europe/Paris"];
             var zonedDateTime = instant.InZone(systemTimeZone);
 
-            HistoryEntry entry = new HistoryEntry($"{zonedDateTime.Hour}:{zonedDateTime.Minute}:{zonedDateTime.Second}", fileName, fileDate == null ? "" : $"{fileDate.Substring(6, 2)}/{fileDate.Substring(4, 2)}/{fileDate.Substring(0, 4)}", status, chest, destination, size, url, icon, info, warning);
+            HistoryEntry entry = new HistoryEntry($"{zonedDateTime.Hour:00}:{zonedDateTime.Minute:00}:{zonedDateTime.Second:00}", fileName, fileDate == null ? "" : $"{fileDate.Substring(6, 2)}/{fileDate.Substring(4, 2)}/{fileDate.Substring(0, 4)}", status, chest, destination, size, url, icon, info, warning);
 
             Entries.Add(entry);
             if (MainHandler.GetActualVue() == EVue.History)

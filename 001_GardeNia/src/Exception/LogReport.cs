@@ -72,14 +72,21 @@ namespace GardeNia.Exception
         public static string getArborescenceOfFolder(string path, string indent="")
         {
             string text = $"{indent}- {path}\n";
-            foreach (var item in Directory.GetFiles(path))
+            try
             {
-                var fi = new FileInfo(item);
-                text += $"{indent}  + {fi.Length} | {fi.LastWriteTime} | {fi.Name}\n";
+                foreach (var item in Directory.GetFiles(path))
+                {
+                    var fi = new FileInfo(item);
+                    text += $"{indent}  + {fi.Length} | {fi.LastWriteTime} | {fi.Name}\n";
+                }
+                foreach (var item in Directory.GetDirectories(path))
+                {
+                    text += getArborescenceOfFolder(item, indent+"  |  ");
+                }
             }
-            foreach (var item in Directory.GetDirectories(path))
+            catch
             {
-                text += getArborescenceOfFolder(item, indent+"  |  ");
+                text += $"{indent}  [ ERROR] Could not read {path}\n";
             }
             return text;
         }

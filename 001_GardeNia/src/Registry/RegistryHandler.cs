@@ -169,7 +169,7 @@ namespace GardeNia.Registry
         }
         private void CheckAutostart()
         {
-            var entryPoint = System.Environment.CurrentDirectory + "\\";
+            var entryPoint = System.IO.Path.GetDirectoryName(Tools.GetExePath()) + "\\";
             try
             {
                 entryPoint = GetGMARegValue("InstallDir");

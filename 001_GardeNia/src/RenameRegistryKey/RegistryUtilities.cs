@@ -16,10 +16,10 @@ namespace RenameRegistryKey
             string keyNameToCopy, string newKeyName)
         {
             //Create new key
-            RegistryKey destinationKey = parentKey.CreateSubKey(newKeyName);
+            using RegistryKey destinationKey = parentKey.CreateSubKey(newKeyName);
 
             //Open the sourceKey we are copying from
-            RegistryKey sourceKey = parentKey.OpenSubKey(keyNameToCopy);
+            using RegistryKey sourceKey = parentKey.OpenSubKey(keyNameToCopy);
 
             RecurseCopyKey(sourceKey, destinationKey);
 
@@ -41,8 +41,8 @@ namespace RenameRegistryKey
             //Call myself 
             foreach (string sourceSubKeyName in sourceKey.GetSubKeyNames())
             {
-                RegistryKey sourceSubKey = sourceKey.OpenSubKey(sourceSubKeyName);
-                RegistryKey destSubKey = destinationKey.CreateSubKey(sourceSubKeyName);
+                using RegistryKey sourceSubKey = sourceKey.OpenSubKey(sourceSubKeyName);
+                using RegistryKey destSubKey = destinationKey.CreateSubKey(sourceSubKeyName);
                 RecurseCopyKey(sourceSubKey, destSubKey);
             }
         }

@@ -69,7 +69,7 @@ namespace GardeNia.Window {
         private int initBrowser() { 
             LogHandler.Log($"[ INIT ]Initializing Browser...");
             var settings = new CefSettings() {
-                CachePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $"{Globals.Args.AppName}\\Cache"),
+                CachePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $"{Globals.Args.AppName}\\RootCache\\Cache"),
                 RootCachePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $"{Globals.Args.AppName}\\RootCache"),
             };
 
@@ -90,7 +90,7 @@ namespace GardeNia.Window {
             LogHandler.Log($"[ INFO ] CefSharp Executable path : {browserPath}");
 
             if (browserPath.EndsWith(".dll"))
-                settings.BrowserSubprocessPath = System.IO.Path.GetFullPath(Globals.Args.AppName + ".exe");
+                settings.BrowserSubprocessPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(browserPath)!, Globals.Args.AppName + ".exe");
             else settings.BrowserSubprocessPath = browserPath;
 
             var success = Cef.IsInitialized == true || Cef.Initialize(settings);
@@ -239,7 +239,7 @@ namespace GardeNia.Window {
             }); 
         }
 
-        public async Task LoadUrlAsync(string url, bool force = false ,int printCount = 1) {
+        public async Task LoadUrlAsync(string url, bool force = false ,int printCount = 1, int triesLeft = 20) {
             if (!force) {
               this.Dispatcher.Invoke(() => {
 
@@ -254,11 +254,11 @@ namespace GardeNia.Window {
                     await Task.Delay(100); 
                 }
             }
-            else if (Browser.Address != url) {
+            else if (Browser.Address != url && triesLeft > 0) {
                 await Task.Delay(200);
                 await LoadUrlAsync(url, false, printCount);
                 if(printCount > 0 ) printCount--;
-                LoadUrlAsync(url, true, printCount);
+                LoadUrlAsync(url, true, printCount, triesLeft - 1);
             }
         }
 
@@ -303,10 +303,10 @@ namespace GardeNia.Window {
         }
 
         public void HideTransition(bool waitBrowserLoad = false) { 
-            Dispatcher.Invoke(() => {
+            Dispatcher.Invoke(async () => {
 
                 if (waitBrowserLoad && Browser.IsLoading) {
-                   Task.Delay(200); HideTransition();
+                   await Task.Delay(200); HideTransition();
                 }
 
                 Transition.Hide();

@@ -40,6 +40,7 @@ public class NotifyIcon : System.Windows.UIElement
 
     public NotifyIcon()
     {
+        _instance = this;
         _ = Resources.ResourceManager;
 
         _ni = new System.Windows.Forms.NotifyIcon();

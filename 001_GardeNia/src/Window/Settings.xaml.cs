@@ -76,18 +76,18 @@ public partial class Settings : UserControl, IVue
         return EVue.Settings;
     }
 
-    public void OnLoad(object sender, RoutedEventArgs e)
+    public async void OnLoad(object sender, RoutedEventArgs e)
     {
         try
         {
             // Reading HubBuilder.GMAPath or setting it can throw until the path is available; any
-            // exception leads to a 100 ms sleep on the same thread and another try, repeating
-            // until it succeeds.
+            // exception leads to a 100 ms wait that leaves the UI thread free, and another try,
+            // repeating until it succeeds.
             DirectoryInputBlock.SetPath(HubBuilder.GMAPath);
         }
         catch {
             LogHandler.Log("[ SETT ] Waiting to get GMA Hub folder...");
-            Thread.Sleep(100);
+            await Task.Delay(100);
             OnLoad(sender, e);
         }
     }

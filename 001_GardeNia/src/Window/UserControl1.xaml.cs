@@ -132,9 +132,9 @@ namespace GardeNia.Window
                 {"grant_type", "authorization_code" },
             };
 
-            var httpClient = new HttpClient();
+            using var httpClient = new HttpClient();
 
-            var request = new HttpRequestMessage()
+            using var request = new HttpRequestMessage()
             {
                 Method = HttpMethod.Post,
                 RequestUri = new Uri(tokenEndpoint),
@@ -159,8 +159,11 @@ namespace GardeNia.Window
                     // Get access token
                     string access_token = tokens["access_token"];
 
-                    userinfoCall(access_token);
+                    await userinfoCall(access_token);
                 }
+            } catch (HttpRequestException ex)
+            {
+                output("HTTP: " + ex.StatusCode + " " + ex.Message);
             } catch (WebException ex)
             {
                 if (ex.Status == WebExceptionStatus.ProtocolError)
@@ -182,13 +185,13 @@ namespace GardeNia.Window
             
         }
 
-        private async void userinfoCall(string access_token)
+        private async Task userinfoCall(string access_token)
         {
             output("Making API Call to Userinfo...");
 
-            var httpClient = new HttpClient();
+            using var httpClient = new HttpClient();
 
-            var request = new HttpRequestMessage()
+            using var request = new HttpRequestMessage()
             {
                 Method = HttpMethod.Get,
                 RequestUri = new Uri(userInfoEndpoint),
@@ -226,7 +229,7 @@ namespace GardeNia.Window
 
         public static string randomDataBase64url(uint length)
         {
-            RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
+            using RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
             byte[] bytes = new byte[length];
             rng.GetBytes(bytes);
             return base64urlencodeNoPadding(bytes);
@@ -235,7 +238,7 @@ namespace GardeNia.Window
         public static byte[] sha256(string inputStirng)
         {
             byte[] bytes = Encoding.ASCII.GetBytes(inputStirng);
-            SHA256Managed sha256 = new SHA256Managed();
+            using SHA256Managed sha256 = new SHA256Managed();
             return sha256.ComputeHash(bytes);
         }
 

@@ -21,7 +21,7 @@ namespace GardeNia.Window.Templates
         {
             get { return _title; }
             set {
-                TitleBlock.Text = _title;
+                TitleBlock.Text = value;
                 _title = value;
             }
         }
@@ -31,7 +31,7 @@ namespace GardeNia.Window.Templates
             get { return _description; }
             set
             {
-                DescriptionBlock.Text = _description ;
+                DescriptionBlock.Text = value;
                 _description = value;
             }
         }
