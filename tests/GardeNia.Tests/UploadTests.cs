@@ -18,8 +18,9 @@ public class UploadTests
         Task.Run(() => uploader.Add(second)).Wait();
 
         string daily = Path.Combine(AppData.RoamingPath, Resources.Log_Directory_Name, $"{DateTime.Now:yyyy-MM-dd}.{Resources.Log_File_Extension}");
-        Assert.Contains("Could not upload file " + first, File.ReadAllText(daily));
-        Assert.Contains("Could not upload file " + second, File.ReadAllText(daily));
+        string log = File.ReadAllText(daily);
+        Assert.Contains("Could not upload file " + first, log);
+        Assert.Contains("Could not upload file " + second, log);
     }
 
     [Fact]

@@ -17,12 +17,10 @@ namespace GardeNia.Api
         public void UploadFIFO()
         {
             Trace.WriteLine("[ INFO ] Uploading the FIFO");
-            if (FifoLock.WaitOne())
-            {
-                fifoToUpload.AddRange(fifo);
-                fifo.Clear();
-                FifoLock.ReleaseMutex();
-            }
+            FifoLock.WaitOne();
+            fifoToUpload.AddRange(fifo);
+            fifo.Clear();
+            FifoLock.ReleaseMutex();
 
             foreach (var item in fifoToUpload)
             {
@@ -56,11 +54,9 @@ namespace GardeNia.Api
 
         private void AddFileToFifo(string file)
         {
-            if (FifoLock.WaitOne())
-            {
-                fifo.Add(file);
-                FifoLock.ReleaseMutex();
-            }
+            FifoLock.WaitOne();
+            fifo.Add(file);
+            FifoLock.ReleaseMutex();
         }
 
         private void NotifySuccess(Schema.Report docAdded, string path)
