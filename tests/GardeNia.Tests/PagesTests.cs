@@ -25,7 +25,7 @@ public class PagesTests
     public void Page_DefinesTheFunctionsHtmlBuilderRuns_AndPostsTheMessagesItHandles(string page, string[] functions, string[] messages)
     {
         string html = page == nameof(ObriLio.Resources.welcome) ? ObriLio.Resources.welcome : Resources.ResourceManager.GetString(page)!;
-        string builder = File.ReadAllText(SourceFile("001_GardeNia/src/Browser/HTMLBuilder.cs"));
+        string builder = File.ReadAllText(SourceFile("GardeNia/src/Browser/HTMLBuilder.cs"));
 
         foreach (string function in functions)
         {
