@@ -6,11 +6,11 @@ namespace GardeNia
     {
         private readonly int maxClick = int.Parse(GardeNia.Resources.App_EasterEgg_NumberClick);
         private bool OnAbout { get; set; }
-        private int LogoCLick { get; set; }
+        private int LogoClick { get; set; }
         public EasterEgg()
         {
             OnAbout = false;
-            LogoCLick = 1;
+            LogoClick = 1;
         }
         public void EnterAbout()
         {
@@ -19,19 +19,19 @@ namespace GardeNia
         public void LeaveAbout()
         {
             OnAbout = false;
-            LogoCLick = 1;
+            LogoClick = 1;
         }
         public bool AddClick()
         {
-            if (LogoCLick >= maxClick && OnAbout)
+            if (LogoClick >= maxClick && OnAbout)
             {
                 Trace.WriteLine("[ INFO ] Click true");
                 return true;
             }
             if (OnAbout)
             {
-                LogoCLick++;
-                Trace.WriteLine($"[ INFO ] Click {LogoCLick}");
+                LogoClick++;
+                Trace.WriteLine($"[ INFO ] Click {LogoClick}");
                 return false;
             }
             else

@@ -44,8 +44,8 @@ namespace ObriLio
                 Res.Api_Authority_Demo       ,
                 Res.Api_ClientId_Demo        ,
                 Res.Color_Primary            ,
-                this.BtI(Res.Ico_Connected)  ,
-                this.BtI(Res.Ico_Disconnected),
+                this.ByteToIcon(Res.Ico_Connected)  ,
+                this.ByteToIcon(Res.Ico_Disconnected),
                 Res.Ico_Folder               ,
                 Res.welcome
             );
@@ -63,7 +63,6 @@ namespace ObriLio
                 return new Drawing.Icon(memory);
             }
         }
-        private Drawing.Icon BtI(byte[] bytes) { return this.ByteToIcon(bytes); }
 
         /// Gets unhandled exception
         [Diagnostics.CodeAnalysis.SuppressMessage("Design", "CA1031:Ne pas intercepter les types d'exception générale")]

@@ -43,7 +43,7 @@ public class PagesTests
     [Fact]
     public void HistoryRow_CallsThePagesPostMessage_AndUsesBootstrapClassesThatTheBuildShips()
     {
-        string row = new HistoryEntry("13:49:12", "a.pdf", "", "Déposé", "", Array.Empty<string>(), 1, "https://ged.example/", "", null).ToHtMLTr();
+        string row = new HistoryEntry("13:49:12", "a.pdf", "", "Déposé", "", Array.Empty<string>(), 1, "https://ged.example/", "", null).ToHtmlTr();
 
         Assert.StartsWith("<tr onclick='postMessage(", row);
         Assert.Contains("function postMessage(message) {\n            CefSharp.PostMessage(message);", Resources.File_Html_History.ReplaceLineEndings("\n"));

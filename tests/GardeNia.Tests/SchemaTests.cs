@@ -33,7 +33,7 @@ public class SchemaTests
         var entry = new HistoryEntry("13:49:12", "<b>rapport</b>.pdf", "26/02/2025", "Déposé", "Coffre & co",
             new[] { "Factures", "2025" }, 2048, "https://ged.example/#/files/1024');alert('x", "aWNvbg==", null, "Titre <i>déjà</i> utilisé");
 
-        string tr = entry.ToHtMLTr();
+        string tr = entry.ToHtmlTr();
 
         Assert.Contains("<span>&lt;b&gt;rapport&lt;/b&gt;.pdf</span>", tr);
         Assert.Contains("<span>Coffre &amp; co</span>", tr);
@@ -45,7 +45,7 @@ public class SchemaTests
         Assert.DoesNotContain("class='info'", tr);
         Assert.Contains("<span class='warning'><img class='ico' src='./assets/Warning.png'/>Titre &lt;i&gt;d&#233;j&#224;&lt;/i&gt; utilis&#233;</span>", tr);
 
-        string small = new HistoryEntry("09:00:00", "a.txt", "", "Non chargé", "V3DOX123", Array.Empty<string>(), 100, "", "", "Info").ToHtMLTr();
+        string small = new HistoryEntry("09:00:00", "a.txt", "", "Non chargé", "V3DOX123", Array.Empty<string>(), 100, "", "", "Info").ToHtmlTr();
         Assert.Contains("<span>1</span>", small);
         Assert.Contains("<span class='info'>", small);
     }

@@ -259,9 +259,9 @@ namespace GardeNia.Auth
             return base64urlencodeNoPadding(bytes);
         }
 
-        public static byte[] sha256(string inputStirng)
+        public static byte[] sha256(string inputString)
         {
-            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(inputStirng);
+            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(inputString);
             using SHA256Managed sha256 = new SHA256Managed();
             return sha256.ComputeHash(bytes);
         }

@@ -58,7 +58,7 @@ namespace GardeNia.Browser
             Trace.WriteLine("Injecting entry to embedded browser...");
 
             Globals.NotifyIcon.Main.Browser.GetMainFrame()
-                .ExecuteJavaScriptAsync($"appendTable(`{entry.ToHtMLTr()}`);");
+                .ExecuteJavaScriptAsync($"appendTable(`{entry.ToHtmlTr()}`);");
         }
 
         private void AboutLoadedInjection()
@@ -171,14 +171,14 @@ namespace GardeNia.Browser
                 {
                     Trace.WriteLine("set backuptime");
                     Match m = new Regex(@".*#([0-9]*)").Match(message);
-                    string sohours = m.Groups[1].Value;
+                    string backupDays = m.Groups[1].Value;
 
                     try
                     {
-                        BackupHandler.SetBackupTime(int.Parse(sohours));
+                        BackupHandler.SetBackupTime(int.Parse(backupDays));
                     }catch
                     {
-                        Trace.WriteLine("[ WARN ] Backup time change ignored. Could not parse " + sohours + ".");
+                        Trace.WriteLine("[ WARN ] Backup time change ignored. Could not parse " + backupDays + ".");
                     }
 
                 } else if (Uri.TryCreate(message, UriKind.Absolute, out Uri? uri)

@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace GardeNia.FileManager
 {
-    using Exception = GardeNia.Exception.LogReport;
+    using LogReport = GardeNia.Exception.LogReport;
     using Registry = GardeNia.Registry;
 
     public class GMAFileSystemWatcher : FileSystemWatcher
@@ -78,7 +78,7 @@ namespace GardeNia.FileManager
                 MoveFolderToCache(e.FullPath, true);
                 return;
             }
-            if (!isDir && !hasToToIgnored(e.FullPath))
+            if (!isDir && !hasToBeIgnored(e.FullPath))
                 MoveToCache(e.FullPath);
         }
 
@@ -193,7 +193,7 @@ namespace GardeNia.FileManager
             }
             catch (System.Exception e)
             {
-                new Exception(e).Generate();
+                new LogReport(e).Generate();
             }
 
         }
@@ -230,7 +230,7 @@ namespace GardeNia.FileManager
             }
             catch (System.Exception e)
             {
-                new Exception(e).Generate();
+                new LogReport(e).Generate();
             }
 
         }
@@ -277,7 +277,7 @@ namespace GardeNia.FileManager
                 }
                 catch (System.Exception e)
                 {
-                    new Exception(e).Generate();
+                    new LogReport(e).Generate();
                     Thread.Sleep(Convert.ToInt32(Math.Pow(2, retryIncrement)) * 1000);
                     if (retryIncrement < 14)
                     {
@@ -379,7 +379,7 @@ namespace GardeNia.FileManager
             var result = new List<string>(filesAndDirs.Length);
             for (var i = 0; i < filesAndDirs.Length; i++)
             {
-                if (!hasToToIgnored(filesAndDirs[i]))
+                if (!hasToBeIgnored(filesAndDirs[i]))
                 {
                     result.Add(filesAndDirs[i]);
                 }
@@ -387,7 +387,7 @@ namespace GardeNia.FileManager
             return result.ToArray();
         }
 
-        private static bool hasToToIgnored(string path)
+        private static bool hasToBeIgnored(string path)
         {
             string[] toIgnore = new string[]
             {

@@ -2,15 +2,15 @@ using GardeNia.FileManager;
 using GardeNia.Logging;
 using System;
 using System.Windows;
-using Syst = System.Windows.Forms;
+using WinForms = System.Windows.Forms;
 
 namespace GardeNia.Window {
     public class Forms : UIElement {
 
         public string ChangeHubPath() {
             return Dispatcher.Invoke(() => {
-                Syst.FolderBrowserDialog dialog = new Syst.FolderBrowserDialog();
-                if (dialog.ShowDialog() == Syst.DialogResult.OK) {
+                WinForms.FolderBrowserDialog dialog = new WinForms.FolderBrowserDialog();
+                if (dialog.ShowDialog() == WinForms.DialogResult.OK) {
                     string newPath = System.IO.Path.Combine(dialog.SelectedPath,Globals.Args.AppName);
 
                     if (newPath.StartsWith(HubBuilder.GMAPath)) {

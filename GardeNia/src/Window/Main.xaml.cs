@@ -38,7 +38,7 @@ namespace GardeNia.Window {
         public ChromiumWebBrowser Browser { get; set; }
         public bool BrowserWaitLoad { get; set; }
         public string LastLoginUrl = "";
-        private GardeNia.EasterEgg EG = new GardeNia.EasterEgg();
+        private GardeNia.EasterEgg LogoClicks = new GardeNia.EasterEgg();
 
         public Main() {
             ActualVue = EVue.Null;
@@ -51,8 +51,7 @@ namespace GardeNia.Window {
 
             initBrowser();
 
-            var rh = new RH( () => { return LastLoginUrl; });
-            Browser.RequestHandler = rh;
+            Browser.RequestHandler = new LoginRequestHandler( () => { return LastLoginUrl; });
             
             Browser.MenuHandler = new CustomMenuHandler();
 
@@ -135,7 +134,7 @@ namespace GardeNia.Window {
 
                         await LoadUrlAsync(tmpUrl ,force ,1);
                         LogHandler.Log($"[ INFO ] Browser Visibility : {Browser.Visibility}");
-                        EG.LeaveAbout();
+                        LogoClicks.LeaveAbout();
 
                         Vue = new Welcome();
                         break;
@@ -150,7 +149,7 @@ namespace GardeNia.Window {
 
                         Vue = new Settings();
 
-                        EG.LeaveAbout();
+                        LogoClicks.LeaveAbout();
                         break;
 
                     case EVue.History:
@@ -162,7 +161,7 @@ namespace GardeNia.Window {
 
                         Vue = new History();
 
-                        EG.LeaveAbout();
+                        LogoClicks.LeaveAbout();
                         break;
 
                     case EVue.About:
@@ -174,7 +173,7 @@ namespace GardeNia.Window {
 
                         Vue = new About(); 
 
-                        EG.EnterAbout();
+                        LogoClicks.EnterAbout();
                         break;
                 }
 
@@ -220,7 +219,7 @@ namespace GardeNia.Window {
         }
 
         private void OnLogoClick() { 
-            if(EG.AddClick()) 
+            if(LogoClicks.AddClick()) 
                 EasterEgg.Visibility  = Visibility.Visible; 
         }
 
@@ -335,14 +334,14 @@ namespace GardeNia.Window {
         }
 #endregion
 
-        class RH :RequestHandler {
+        class LoginRequestHandler :RequestHandler {
 
             public Func<string> GetLastUrl { get ; set; }
 
             public string tmpUrl = "";
             private int count;
 
-            public RH( Func<string> getLastUrl) {
+            public LoginRequestHandler( Func<string> getLastUrl) {
                 GetLastUrl = getLastUrl;
             }
 

@@ -60,20 +60,20 @@ public class NotifyIcon : System.Windows.UIElement
         this.Main = new Main(); 
     }
 
-    private void OnActionChangeAuthority(object sender, EventArgs e)
+    private void OnActionChangeClientId(object sender, EventArgs e)
     {
         var textbox = sender as ToolStripTextBox;
         // The as cast gives null for a sender that isn't a ToolStripTextBox, and the stored value
         // then becomes the empty string.
-        string newUrl = textbox == default ? "" : textbox.Text;
-        this.ChangeOtherClientId(newUrl);
+        string newId = textbox == default ? "" : textbox.Text;
+        this.ChangeOtherClientId(newId);
     }
 
-    private void OnActionChangeClientId(object sender, EventArgs e)
+    private void OnActionChangeAuthority(object sender, EventArgs e)
     {
         var textbox = sender as ToolStripTextBox;
-        string newId = textbox == default ? "" : textbox.Text;
-        this.ChangeOtherAuthority(newId);
+        string newUrl = textbox == default ? "" : textbox.Text;
+        this.ChangeOtherAuthority(newUrl);
     }
 
     public void ShowMain()
@@ -161,7 +161,7 @@ public class NotifyIcon : System.Windows.UIElement
         Connect();
     }
 
-    private void OnCLickExit(object sender, EventArgs e)
+    private void OnClickExit(object sender, EventArgs e)
     {
         _ni.Visible = false;
         // The icon is hidden first so it leaves the tray before Environment.Exit ends the process
@@ -261,11 +261,10 @@ public class NotifyIcon : System.Windows.UIElement
                 textboxid.Enabled = false;
                 ToolStripTextBox authority = new ToolStripTextBox(MainHandler.AuthorityUrl);
                 ToolStripTextBox id = new ToolStripTextBox(MainHandler.ClientId);
-                // The crossed handler names cancel out: the authority box's text ends up in
-                // OtherAuthority and the id box's text in OtherClientId, each stored when its box
-                // loses focus.
-                authority.LostFocus += this.OnActionChangeClientId;
-                id.LostFocus += this.OnActionChangeAuthority;
+                // The authority box's text is stored in OtherAuthority and the id box's text in
+                // OtherClientId, each when its box loses focus.
+                authority.LostFocus += this.OnActionChangeAuthority;
+                id.LostFocus += this.OnActionChangeClientId;
                 authority.Text = MainHandler.AuthorityUrl;
                 id.Text = MainHandler.ClientId;
 
@@ -318,7 +317,7 @@ public class NotifyIcon : System.Windows.UIElement
         _ni.ContextMenuStrip.Items.Add(settings);
         _ni.ContextMenuStrip.Items.Add(string.Format(Resources.UI_Notify_Icon_Menu_GMAHubFolder, Globals.Args.AppName), null, OnClickOpenGMAHubFolder);
         
-        _ni.ContextMenuStrip.Items.Add(Resources.UI_Notify_Icon_Menu_Exit, null, OnCLickExit);
+        _ni.ContextMenuStrip.Items.Add(Resources.UI_Notify_Icon_Menu_Exit, null, OnClickExit);
 
 
         // A connected status hides the browser in Main and switches to the connected tooltip;

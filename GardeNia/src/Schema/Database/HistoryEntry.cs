@@ -50,7 +50,7 @@ namespace GardeNia.Schema.Database
             Warning = warning;
         }
 
-        public string ToHtMLTr()
+        public string ToHtmlTr()
         {
             var destination = "";
             var destinationTxt = WebUtility.HtmlEncode(string.Join(" ,",Destination));

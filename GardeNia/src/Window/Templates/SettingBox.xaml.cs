@@ -9,7 +9,7 @@ using System.Diagnostics;
 namespace GardeNia.Window.Templates
 {
     /// <summary>
-    /// Logique d'interaction pour CheckBoxTemplate.xaml
+    /// Logique d'interaction pour SettingBox.xaml
     /// </summary>
     public partial class SettingBox : UserControl
     {

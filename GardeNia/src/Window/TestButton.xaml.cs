@@ -18,7 +18,7 @@ namespace GardeNia.Window
     /// <summary>
     /// Logique d'interaction pour TestButton.xaml
     /// </summary>
-    public partial class UserControl1 : UserControl
+    public partial class TestButton : UserControl
     {
         private string clientID = "YOUR_CLIENT_ID";
         private const string clientSecret = "";
@@ -26,7 +26,7 @@ namespace GardeNia.Window
         private const string tokenEndpoint = "https://sandbox.identity-provider.example/openid/v1/token";
         private const string userInfoEndpoint = "https://sandbox.identity-provider.example/openid/v1/userinfo";
 
-        public UserControl1()
+        public TestButton()
         {
             InitializeComponent();
         }
@@ -235,9 +235,9 @@ namespace GardeNia.Window
             return base64urlencodeNoPadding(bytes);
         }
 
-        public static byte[] sha256(string inputStirng)
+        public static byte[] sha256(string inputString)
         {
-            byte[] bytes = Encoding.ASCII.GetBytes(inputStirng);
+            byte[] bytes = Encoding.ASCII.GetBytes(inputString);
             using SHA256Managed sha256 = new SHA256Managed();
             return sha256.ComputeHash(bytes);
         }
