@@ -1,4 +1,5 @@
 using GardeNia.Exception;
+using GardeNia.Registry;
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -23,10 +24,10 @@ namespace GardeNia
             foreach (char c in sidArray)
             {
                 byte b = Convert.ToByte(c);
-                value = (mult) ? (value * b) : (value + b);
+                value = mult ? (value * b) : (value + b);
             }
 
-            return new Rfc2898DeriveBytes(value.ToString(), (Salt), Iteration, HashAlgorithmName.SHA1).GetBytes(KeySize);
+            return new Rfc2898DeriveBytes(value.ToString(), Salt, Iteration, HashAlgorithmName.SHA1).GetBytes(KeySize);
         }
 
         public Guid GetRandomIV()
@@ -35,14 +36,14 @@ namespace GardeNia
 
             var guid = Guid.NewGuid();
 
-            Globals.Registry.Set("IV", guid.ToString("N"));
+            Globals.Registry.Set(RegKey.IV, guid.ToString("N"));
             
             return guid;
         }
 
         private byte[] GetIV()
         {
-            return (Guid.Parse(Globals.Registry.Get("IV"))).ToByteArray();
+            return Guid.Parse(Globals.Registry.Get(RegKey.IV)).ToByteArray();
         }
 
         public string Encrypt(string str)

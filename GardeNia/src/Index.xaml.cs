@@ -74,7 +74,7 @@ namespace GardeNia
         {
             try
             {
-                var value = (string?)(Globals.Registry.EnsureKeyExists(Globals.Registry.RegPath)).GetValue(GardeNia.Resources.EasterEgg_Debug_Registry_Name);
+                var value = (string?)Globals.Registry.EnsureKeyExists(Globals.Registry.RegPath).GetValue(GardeNia.Resources.EasterEgg_Debug_Registry_Name);
 
                 if (value == null)
                 {
@@ -234,9 +234,7 @@ namespace GardeNia
         {
             FreeConsole();
 
-            int exitCode;
-
-            exitCode = CefSharp.BrowserSubprocess.SelfHost.Main(ExecutableArgs);
+            int exitCode = CefSharp.BrowserSubprocess.SelfHost.Main(ExecutableArgs);
 
             if (ExecutableArgs.Length != 0 && ExecutableArgs[0].StartsWith(Globals.Args.ProtocolUrl + "://callback"))
             {

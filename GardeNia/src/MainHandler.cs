@@ -315,7 +315,7 @@ public static class MainHandler
                     ClientId = Globals.Args.ClientIdProduction;
                 }
                 break;
-        };
+        }
 
         if (reconnect)
         {

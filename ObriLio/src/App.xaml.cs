@@ -49,11 +49,11 @@ namespace ObriLio
                 Res.Ico_Folder               ,
                 Res.welcome
             );
-            Dispatcher.Invoke(new Action(() =>
+            Dispatcher.Invoke(() =>
             {
                 GardeNia.Index index = new GardeNia.Index(sender, e, ca);
                 if (e.Args.Length == 1) { MessageBox.Show("Now opening file: \n\n" + e.Args[0]); }
-            }));
+            });
         }
 
 

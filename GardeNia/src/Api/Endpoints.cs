@@ -80,7 +80,7 @@ namespace GardeNia.Api
                 new DocumentToAddBodyWithoutAccounting(filePath, true),
                 });
 #pragma warning disable CS8604 // Existence possible d'un argument de référence null.
-                var request = new Request<HttpStatusCode>(HttpMethod.Post, requestUri); ;
+                var request = new Request<HttpStatusCode>(HttpMethod.Post, requestUri);
 #pragma warning restore CS8604 // Existence possible d'un argument de référence null.
                 return request.Get(body, true);
             }

@@ -121,8 +121,7 @@ namespace GardeNia.Api
             {
                 if (report != null)
                 {
-                    string tmp = file.Replace(FileManager.HubBuilder.GMAPath, FileManager.HubBuilder.GMAPath);
-                    NotifySuccess(report, tmp);
+                    NotifySuccess(report, file);
                 }
             }
 

@@ -63,7 +63,7 @@ namespace GardeNia.Auth
 
                 Globals.Registry.Set(RegKey.Refresh_Token, result.RefreshToken);
 
-                double delta = (result.AccessTokenExpiration.ToUniversalTime().Subtract(DateTimeOffset.Now.ToUniversalTime()).TotalMilliseconds);
+                double delta = result.AccessTokenExpiration.ToUniversalTime().Subtract(DateTimeOffset.Now.ToUniversalTime()).TotalMilliseconds;
 
                 _scheduler?.Dispose();
                 _scheduler = new Scheduler<RefreshTokenResult>(
@@ -97,7 +97,7 @@ namespace GardeNia.Auth
 
 
                 Globals.Registry.Set(RegKey.Refresh_Token, loginResult.RefreshToken);
-                double delta = (loginResult.AccessTokenExpiration.ToUniversalTime().Subtract(DateTimeOffset.Now.ToUniversalTime()).TotalMilliseconds);
+                double delta = loginResult.AccessTokenExpiration.ToUniversalTime().Subtract(DateTimeOffset.Now.ToUniversalTime()).TotalMilliseconds;
 
                 _scheduler?.Dispose();
                 _scheduler = new Scheduler<RefreshTokenResult>(
@@ -179,7 +179,7 @@ namespace GardeNia.Auth
             {
                 Authority = MainHandler.AuthorityUrl,
                 ClientId = MainHandler.ClientId,
-                RedirectUri = string.Format(Globals.Args.ProtocolUrl + "://callback", Array.Empty<object>()),
+                RedirectUri = Globals.Args.ProtocolUrl + "://callback",
                 Scope = Globals.Args.Scope ?? ""
             };
 

@@ -245,7 +245,7 @@ namespace GardeNia.Auth
             }
             finally
             {
-                if (response != null) ((IDisposable)response).Dispose();
+                if (response != null) response.Dispose();
             }
         }
 

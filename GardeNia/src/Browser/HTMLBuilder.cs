@@ -133,7 +133,7 @@ namespace GardeNia.Browser
 
                         ChangeSettingFolderText(Globals.Registry.Get(RegKey.Hub_Path));
 
-                        bool autostart = Globals.Registry.Get(RegKey.Autostart).ToLower() == "true" ? true : false;
+                        bool autostart = Globals.Registry.Get(RegKey.Autostart).ToLower() == "true";
 
                         ExecuteScript($"setAutostart({autostart.ToString().ToLower()}); " +
                                       $"setBackupTimeText({BackupHandler.GetBackupTime()});");

@@ -214,7 +214,7 @@ namespace GardeNia.FileManager
                 {
                     foreach (var dir in Directory.GetDirectories(folder))
                     {
-                        if (!dir.EndsWith("\\.cache") && !Globals.HubBuilder.IsGMAFileSystemWatcher(dir))
+                        if (!dir.EndsWith("\\" + Resources.App_Hub_Folder_Cache_Folder) && !Globals.HubBuilder.IsGMAFileSystemWatcher(dir))
                         {
                             MoveFolderToCache(dir, recursive);
                         }
@@ -250,7 +250,7 @@ namespace GardeNia.FileManager
             {
                 try
                 {
-                    while ((Directory.Exists(folder) && GetDirectoryFiles(folder).Intersect(filesAlreadyMovedToCache).Any()))
+                    while (Directory.Exists(folder) && GetDirectoryFiles(folder).Intersect(filesAlreadyMovedToCache).Any())
                     {
                         Thread.Sleep(Convert.ToInt32(Math.Pow(2, retryIncrement)) * 1000);
                         if (retryIncrement < 14)
@@ -393,7 +393,7 @@ namespace GardeNia.FileManager
             {
                 "desktop.ini",
                 "thumbs.db",
-                "icon.ico",
+                Resources.App_Resources_Resources_IconFileName,
                 ".crdownload",
             };
             return toIgnore.Contains(System.IO.Path.GetFileName(path));

@@ -179,8 +179,7 @@ namespace GardeNia.Registry
             }
 
 
-            string? processName;
-            processName = System.AppDomain.CurrentDomain.FriendlyName;
+            string? processName = System.AppDomain.CurrentDomain.FriendlyName;
             entryPoint = entryPoint + processName + ".exe";
 
 
@@ -237,7 +236,7 @@ namespace GardeNia.Registry
                 catch { }
                 if (username.ToLower().EndsWith(user))
                 {
-                    return (reg.OpenSubKey(userKey));
+                    return reg.OpenSubKey(userKey);
                 }
             }
             return null;

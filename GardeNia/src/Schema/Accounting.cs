@@ -10,9 +10,9 @@ namespace GardeNia.Schema
 
         public Accounting(DateTime yearMonth, string workbook, DateTime accountedOn)
         {
-            YearMonth = $"{yearMonth.Year:0000}{yearMonth.Month:00}"; ;
+            YearMonth = $"{yearMonth.Year:0000}{yearMonth.Month:00}";
             Workbook = workbook;
-            AccountedOn = $"{accountedOn.Year:0000}{accountedOn.Month:00}{accountedOn.Day:00}"; ;
+            AccountedOn = $"{accountedOn.Year:0000}{accountedOn.Month:00}{accountedOn.Day:00}";
         }
     }
 }

@@ -30,11 +30,10 @@ namespace GardeNia.Schema
         public DocumentToAddBody(string filePath, string workbook)
         {
             DateTime dateCreate = System.IO.File.GetLastWriteTime(filePath);
-            DateTime dateAccess = System.IO.File.GetCreationTime(filePath);
 
             Title = Path.GetFileNameWithoutExtension(filePath);
             Author = Environment.UserName;
-            Date = $"{dateCreate.Year:0000}{dateCreate.Month:00}{dateCreate.Day:00}"; ;
+            Date = $"{dateCreate.Year:0000}{dateCreate.Month:00}{dateCreate.Day:00}";
             Comment = "Added with GMADrop";
             Accounting = new Accounting(DateTime.Now, workbook, dateCreate);
             FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
@@ -47,11 +46,10 @@ namespace GardeNia.Schema
         public DocumentToAddBody(string filePath)
         {
             DateTime dateCreate = System.IO.File.GetLastWriteTime(filePath);
-            DateTime dateAccess = System.IO.File.GetCreationTime(filePath);
 
             Title = Path.GetFileNameWithoutExtension(filePath);
             Author = Environment.UserName;
-            Date = $"{dateCreate.Year:0000}{dateCreate.Month:00}{dateCreate.Day:00}"; ;
+            Date = $"{dateCreate.Year:0000}{dateCreate.Month:00}{dateCreate.Day:00}";
             Comment = "Added with GMADrop";
             Accounting = new Accounting(DateTime.Now, "", dateCreate);
             FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);

@@ -42,7 +42,6 @@ namespace GardeNia.Schema
         public DocumentToAddBodyWithoutAccounting(string filePath, bool testOnlyIfExist = false)
         {
             var lastWriteTime = System.IO.File.GetLastWriteTime(filePath);
-            var creationTime = System.IO.File.GetCreationTime(filePath);
 
             Title = Path.GetFileNameWithoutExtension(filePath);
             Author = Environment.UserName;

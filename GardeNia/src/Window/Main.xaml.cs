@@ -200,7 +200,7 @@ namespace GardeNia.Window {
                 while(!MainHandler.FirstConnectionChecked) {
                     Trace.WriteLine("[ INFO ] Waiting for connection...");
                     System.Threading.Thread.Sleep(500);
-                };
+                }
 
                 
 

@@ -73,7 +73,7 @@ namespace GardeNia.Window
             HttpListenerResponse response = context.Response;
 
 
-            string responseString = string.Format("<html><head><meta http-equiv='refresh' content='10;url=https://google.com'></head><body>Please return to the app.</body></html>");
+            string responseString = "<html><head><meta http-equiv='refresh' content='10;url=https://google.com'></head><body>Please return to the app.</body></html>";
             var buffer = System.Text.Encoding.UTF8.GetBytes(responseString);
             response.ContentLength64 = buffer.Length;
             var responseOutput = response.OutputStream;
@@ -213,7 +213,7 @@ namespace GardeNia.Window
             {
                 if (response != null)
                 {
-                    ((IDisposable)response).Dispose();
+                    response.Dispose();
                 }
             }
         }
