@@ -617,18 +617,18 @@ namespace GardeNia {
         /// <summary>
         ///   Recherche une chaîne localisée semblable à Les dossiers ont été synchronisés..
         /// </summary>
-        public static string Msg_Notify_Icon_Notification_Syncrhonization_Success_Text {
+        public static string Msg_Notify_Icon_Notification_Synchronization_Success_Text {
             get {
-                return ResourceManager.GetString("Msg_Notify_Icon_Notification_Syncrhonization_Success_Text", resourceCulture);
+                return ResourceManager.GetString("Msg_Notify_Icon_Notification_Synchronization_Success_Text", resourceCulture);
             }
         }
         
         /// <summary>
         ///   Recherche une chaîne localisée semblable à Synchronisation terminée.
         /// </summary>
-        public static string Msg_Notify_Icon_Notification_Syncrhonization_Success_Title {
+        public static string Msg_Notify_Icon_Notification_Synchronization_Success_Title {
             get {
-                return ResourceManager.GetString("Msg_Notify_Icon_Notification_Syncrhonization_Success_Title", resourceCulture);
+                return ResourceManager.GetString("Msg_Notify_Icon_Notification_Synchronization_Success_Title", resourceCulture);
             }
         }
         
@@ -671,9 +671,9 @@ namespace GardeNia {
         /// <summary>
         ///   Recherche une chaîne localisée semblable à Version de développement.
         /// </summary>
-        public static string UI_About_Text_Developper_Version {
+        public static string UI_About_Text_Developer_Version {
             get {
-                return ResourceManager.GetString("UI_About_Text_Developper_Version", resourceCulture);
+                return ResourceManager.GetString("UI_About_Text_Developer_Version", resourceCulture);
             }
         }
         

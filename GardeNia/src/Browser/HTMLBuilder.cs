@@ -66,7 +66,7 @@ namespace GardeNia.Browser
             string v = Globals.Args.Version;
             if(v == "0.0.0.0")
             {
-                v = Resources.UI_About_Text_Developper_Version;
+                v = Resources.UI_About_Text_Developer_Version;
             }
             string script = $"setUrl(`{MainHandler.AuthorityUrl}`);" + 
                             $"setVersion(`{v}`);";
@@ -144,7 +144,7 @@ namespace GardeNia.Browser
                         return;
                     case "SettingsSynchronize":
                         Globals.HubBuilder.Generate();
-                        Globals.NotifyIcon.ShowNotification(Resources.Msg_Notify_Icon_Notification_Syncrhonization_Success_Title, Resources.Msg_Notify_Icon_Notification_Syncrhonization_Success_Text);
+                        Globals.NotifyIcon.ShowNotification(Resources.Msg_Notify_Icon_Notification_Synchronization_Success_Title, Resources.Msg_Notify_Icon_Notification_Synchronization_Success_Text);
                         return;
                     case "SettingsChangeFolder":
                         ChangeGMAHubFolder();

@@ -196,7 +196,7 @@ public class NotifyIcon : System.Windows.UIElement
     {
         Globals.HubBuilder.Generate();
         // The success balloon is shown once Generate returns.
-        Globals.NotifyIcon.ShowNotification(Resources.Msg_Notify_Icon_Notification_Syncrhonization_Success_Title, Resources.Msg_Notify_Icon_Notification_Syncrhonization_Success_Text);
+        Globals.NotifyIcon.ShowNotification(Resources.Msg_Notify_Icon_Notification_Synchronization_Success_Title, Resources.Msg_Notify_Icon_Notification_Synchronization_Success_Text);
     }
 
     public void OnClickOpenGMAHubFolder(object sender, EventArgs e)

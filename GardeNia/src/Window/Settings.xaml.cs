@@ -18,7 +18,7 @@ public partial class Settings : UserControl, IVue
     public Settings()
     {
         InitializeComponent();
-        SyncrhonizationButton.Click = OnClickSynchronizeButton;
+        SynchronizationButton.Click = OnClickSynchronizeButton;
         DisconnectionButton.Click = OnClickDisconnectButton;
         AutoStartCheckBox.Checked = OnAutostartCheckboxChecked;
         AutoStartCheckBox.Unchecked = OnAutostartCheckboxUnchecked;
@@ -57,7 +57,7 @@ public partial class Settings : UserControl, IVue
     private void OnClickSynchronizeButton(object sender, RoutedEventArgs e)
     {
         Globals.HubBuilder.Generate();
-        Globals.NotifyIcon.ShowNotification(GardeNia.Resources.Msg_Notify_Icon_Notification_Syncrhonization_Success_Title, GardeNia.Resources.Msg_Notify_Icon_Notification_Syncrhonization_Success_Text);
+        Globals.NotifyIcon.ShowNotification(GardeNia.Resources.Msg_Notify_Icon_Notification_Synchronization_Success_Title, GardeNia.Resources.Msg_Notify_Icon_Notification_Synchronization_Success_Text);
     }
 
     private void OnAutostartCheckboxChecked(object sender, RoutedEventArgs e)
