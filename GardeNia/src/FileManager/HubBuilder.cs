@@ -95,12 +95,11 @@ namespace GardeNia.FileManager
         public void changeHubPath(string path)
         {
             var current = GMAPath;
-            var newOne = path;
-            if(current == newOne) return;
-            CreateDirectory(newOne);
-            var pathInfo = new DirectoryInfo(newOne);
+            if(current == path) return;
+            CreateDirectory(path);
+            var pathInfo = new DirectoryInfo(path);
             pathInfo.Attributes |= FileAttributes.System;
-            Globals.Registry.Set(Registry.RegKey.Hub_Path, newOne);
+            Globals.Registry.Set(Registry.RegKey.Hub_Path, path);
             InitializeHubBuilder();
             if (current != path)
             {
